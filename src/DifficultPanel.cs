@@ -1,5 +1,4 @@
 using System;
-using LANRIDORFlurry;
 using GBNHZInhouseshow;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,5 @@
 using System;
 
-using LANRIDORFlurry;
 using GBNHZInhouseshow;
 using Managers;
 
