@@ -114,6 +114,14 @@ public class Bot : MonoBehaviour
                 break;
 
             case Bot.State.stay:
+                // A terrorist picks among the bots that enemies should target, a swat among those
+                // swats should target; with none it goes on staying.
+                Bot target = BotController.instance.GetBots(this).FindAll(bot =>
+                    this.type == BotGenerator.BotType.terrorist ? bot.isEnemyShouldTargetThisBot() : bot.isSwatShouldTargetThisBot()).RandomItem();
+                if (target != null)
+                {
+                    this.Shoot(target);
+                }
                 break;
 
             case Bot.State.shoot:

@@ -76,6 +76,7 @@ public class BotController : MonoBehaviour
         hostages.Remove(bot);
         penaltyPanel.ShowPenalty("Hostage");
         GameManager.instance.EarnMoney(-penaltyForHostage);
+        MissionController.instance.OnHostageDown();
     }
 
     private void SomeSwatDie(Bot bot)

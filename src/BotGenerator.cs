@@ -64,8 +64,22 @@ public class BotGenerator : MonoBehaviour
         building = newBuilding;
     }
 
+    /// <summary>
+    /// Every swatSpawnTime seconds of game time, while under swatMax, a roll of swatSpawnChance
+    /// percent brings in a SWAT reinforcement.
+    /// </summary>
     private void Update()
     {
+        swatSpawnTimer -= Time.deltaTime;
+        if (swatSpawnTimer <= 0)
+        {
+            swatSpawnTimer = swatSpawnTime;
+            if (swatCounter < swatMax && Random.Range(0, 100) < swatSpawnChance)
+            {
+                SpawnSwat();
+                swatCounter++;
+            }
+        }
     }
 
     public SpawnPoint GetSpawnPoint(BotType type)

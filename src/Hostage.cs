@@ -11,15 +11,28 @@ public class Hostage : Bot
 	public bool isRunningAway;
 	public List<Bot> countOfShooters=new List<Bot>();
 	
+	private float runCheckTimer;
+
 	private void Update()
 	{
 		StateBehaviour();
 	}
 
+	/// <summary>
+	/// While alive and not yet running, rolls CheckForRun about once a second of game time, so
+	/// never while time is stopped.
+	/// </summary>
 	void StateBehaviour()
 	{
-
-
+		if (isAlive() && !isRunningAway)
+		{
+			runCheckTimer += Time.deltaTime;
+			if (runCheckTimer >= 1f)
+			{
+				runCheckTimer = 0f;
+				CheckForRun();
+			}
+		}
 	}
 
     public void SetState(State state)
@@ -48,8 +61,6 @@ public class Hostage : Bot
             case State.stay:
                 break;
             case State.dead:
-                animator.SetTrigger("Die");
-                DieEvent();
                 break;
             case State.run:
 	            // Tutorial step 2 is shown at most once, on the first hostage that starts to run
@@ -96,7 +107,8 @@ public class Hostage : Bot
     public override void Die()
     {
         base.Die();
-        // Guards against firing the Die trigger and DieEvent twice.
+        // Bot.Die has fired the Die trigger and DieEvent once; this only records the hostage's own
+        // state.
         if (myState != State.dead)
         {
             SetState(State.dead);

@@ -81,6 +81,7 @@ public class MissionController : MonoBehaviour {
         botGenerator.SpawnBotsInBuilding(terroristCount- terroristsAfter, BotGenerator.BotType.terrorist, BotGenerator.SpawnType.startSpawn);
         botGenerator.SpawnBotsInBuilding(terroristsAfter, BotGenerator.BotType.terrorist, BotGenerator.SpawnType.addSpawn);
         botGenerator.SpawnBotsInBuilding(swatCount, BotGenerator.BotType.swat,BotGenerator.SpawnType.addSpawn);
+        botGenerator.SpawnBotsInBuilding(hostagesCount, BotGenerator.BotType.hostages, BotGenerator.SpawnType.startSpawn);
         if (!isTutorial())
         {
             botGenerator.SetSwatMax(swatCountPerDifficult[(int)curMissionDifficult]);
