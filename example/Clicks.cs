@@ -71,23 +71,34 @@ namespace Example
             var found = Object.FindObjectsOfType(type);
             if (n < 1 || n > found.Length) throw new BadClick("no active " + typeName + (hash >= 0 ? " #" + n : ""));
             var go = ((Component)found[n - 1]).gameObject;
-            foreach (var c in go.GetComponents<Component>())
-                foreach (var m in c.GetType().GetMethods().Where(m => m.Name == method))
+            var overloads = go.GetComponents<Component>().SelectMany(c => c.GetType().GetMethods().Where(m => m.Name == method).Select(m => (c, m)))
+                .OrderBy(o => o.m.GetParameters().Count(p => p.ParameterType == typeof(string)));
+            BadClick badArgument = null;
+            foreach (var (c, m) in overloads)
+            {
+                var ps = m.GetParameters();
+                if (args.Length > ps.Length || args.Length < ps.Count(p => !p.IsOptional)) continue;
+                object[] values;
+                try
                 {
-                    var ps = m.GetParameters();
-                    if (args.Length > ps.Length || args.Length < ps.Count(p => !p.IsOptional)) continue;
-                    var values = ps.Select((p, i) => i < args.Length ? Arg(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-                    try
-                    {
-                        m.Invoke(c, values);
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                    }
-                    return;
+                    values = ps.Select((p, i) => i < args.Length ? Arg(args[i], p.ParameterType) : p.DefaultValue).ToArray();
                 }
-            throw new BadClick("no method " + method + " with " + args.Length + " arguments on " + go.name);
+                catch (BadClick e)
+                {
+                    badArgument = e;
+                    continue;
+                }
+                try
+                {
+                    m.Invoke(c, values);
+                }
+                catch (TargetInvocationException e)
+                {
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+                return;
+            }
+            throw badArgument ?? new BadClick("no method " + method + " with " + args.Length + " arguments on " + go.name);
         }
 
         /// <summary>An int, a float, a string, a Vector3 as x,y,z, or an active object by its name.</summary>

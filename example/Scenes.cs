@@ -148,7 +148,7 @@ namespace Example
             Add<BotGenerator>(Obj("BotGenerator"), ("spawnPoints", new[]
             {
                 Spawn(BotGenerator.BotType.terrorist, 15f, BotPrefab<Enemy>("Enemy")),
-                Spawn(BotGenerator.BotType.swat, 5f, BotPrefab<Swat>("Swat")),
+                Spawn(BotGenerator.BotType.swat, -10f, BotPrefab<Swat>("Swat")),
                 Spawn(BotGenerator.BotType.hostages, 20f, BotPrefab<Hostage>("Hostage")),
             }));
             var penalty = Obj("PenaltyPanel", canvas);
@@ -168,7 +168,7 @@ namespace Example
             Add<SmartBulletCam>(followCamera, ("cam", cam), ("fpsCam", Add<Camera>(Obj("FpsCamera"))), ("gunCam", Add<Camera>(Obj("GunCamera"))));
             var bullet = Obj("SmartBullet", null, true, 0f, 1f, 0f);
             Add<Collider>(bullet, ("radius", 0.1f));
-            Add<SmartBullet>(bullet, ("rb", Add<Rigidbody>(bullet)), ("bloodFx", Engine.Prefab(Obj("BloodFx"))), ("rockFx", Engine.Prefab(Obj("RockFx"))));
+            Add<SmartBullet>(bullet, ("rb", Add<Rigidbody>(bullet)), ("maxDistance", 40f), ("bloodFx", Engine.Prefab(Obj("BloodFx"))), ("rockFx", Engine.Prefab(Obj("RockFx"))));
             var wall = Obj("Wall", null, true, 0f, 1f, 30f);
             wall.tag = "Finish";
             Add<Collider>(wall, ("radius", 1f));
