@@ -207,12 +207,12 @@ public class ShopManager : MonoBehaviour {
         public UpgradeSlot slot;
         public int[] upgradePrices;
         /// <summary>
-        /// With 10 prices, curLvl 0 to 8 returns upgradePrices[curLvl], and curLvl 9 or more
-        /// returns 0.
+        /// With 10 prices, curLvl 0 to 9 returns upgradePrices[curLvl], the price UpgradeLevelUp
+        /// charges, and curLvl 10 or more returns 0.
         /// </summary>
         public int GetPrice()
         {
-            if (curLvl + 1 < upgradePrices.Length)
+            if (curLvl < upgradePrices.Length)
             {
                 return upgradePrices[curLvl];
             }

@@ -28,14 +28,19 @@ namespace Tests
         }
 
         /// <summary>Runs the typed lines and gives what they printed.</summary>
-        public static string Click(params string[] lines)
+        public static string Click(params string[] lines) => Output(() =>
+        {
+            foreach (var line in lines) Clicks.Run(line);
+        });
+
+        public static string Output(Action action)
         {
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
             try
             {
-                foreach (var line in lines) Clicks.Run(line);
+                action();
             }
             finally
             {
