@@ -23,6 +23,7 @@ namespace Tests
             var swat = Play.Find<Swat>();
             Assert.IsType<Enemy>(swat.shootTarget);
             Assert.Same(swat, swat.shootTarget.shootTarget);
+            Assert.All(new[] { swat, swat.shootTarget }, bot => Assert.True(bot.GetComponentsInChildren<ParticleSystem>().Single().isPlaying));
 
             Assert.True(Play.Until(() => !swat.isAlive()));
 

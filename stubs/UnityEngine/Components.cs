@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the built-in components, UI, navigation and scene loading that the scripts use; art and sound are blank.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -40,19 +39,16 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Keeps the parameters set on it; there is no animation to play.</summary>
+    /// <summary>There is no animation to play.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly HashSet<string> triggers = new HashSet<string>();
+        public void SetFloat(string name, float value)
+        {
+        }
 
-        public void SetFloat(string name, float value) => floats[name] = value;
-
-        public float GetFloat(string name) => floats.TryGetValue(name, out var value) ? value : 0f;
-
-        public void SetTrigger(string name) => triggers.Add(name);
-
-        public bool GetBool(string name) => triggers.Contains(name);
+        public void SetTrigger(string name)
+        {
+        }
     }
 
     public class ParticleSystem : Component
