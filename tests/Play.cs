@@ -49,7 +49,7 @@ namespace Tests
             return output.ToString();
         }
 
-        public static T Find<T>(int n = 1) where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().ElementAtOrDefault(n - 1);
+        public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
         /// <summary>The active object of that name, or null.</summary>
         public static GameObject Named(string name) => Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
