@@ -218,7 +218,7 @@ namespace Example
             bot.tag = "Bot";
             Add<NavMeshAgent>(bot);
             Add<Animator>(bot);
-            Add<Collider>(bot);
+            Add<Collider>(bot, ("radius", 1f));
             Add<DamageManager>(bot);
             Add<T>(bot, ("shootParticle", Add<ParticleSystem>(Obj("ShootParticle", bot))));
             return Engine.Prefab(bot);

@@ -117,7 +117,16 @@ namespace Tests
             Play.Click("GameManager.BulletFollowScreen", "GameManager.SmartBulletScreen");
             Assert.Equal((Vector3.zero, true), (rb.angularVelocity, Play.Named("TurnLeft").GetComponent<Button>().interactable));
 
-            bullet.transform.LookAt(terrorist.transform);
+            // The player turns the bullet about the vertical axis until it heads at the terrorist, who stands on the floor.
+            float side = terrorist.transform.position.x > 0f ? 1f : -1f;
+            float Off()
+            {
+                Vector3 f = bullet.transform.forward, d = terrorist.transform.position - bullet.transform.position;
+                return side * (f.z * d.x - f.x * d.z);
+            }
+            Play.Click(side > 0f ? "SmartBullet.TurnRight 1000" : "SmartBullet.TurnLeft 1000");
+            Assert.True(Play.Until(() => Off() <= 0f));
+            Play.Click("SmartBullet.StopTurning");
             Assert.True(Play.Until(() => bullet == null));
             Assert.Equal(("1/4\nTerrorist's", 1f, true), (Play.Text("Terrorists"), Time.timeScale, Play.Shown("GamePanel")));
             Assert.True(Play.Shown("BloodFx"));
