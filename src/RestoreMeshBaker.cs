@@ -45,14 +45,15 @@ public class RestoreMeshBaker : MonoBehaviour
 
         // col is the slice size; e.g. 23 objects with separator 5 gives col 4 and razn 3, so
         // slices start at 0, 4, 8 ... 20. separator must be at least 1, and when it exceeds the
-        // object count col is 0.
+        // object count each slice takes one object.
         int col = b.Count / separator;
+        if (col == 0) col = 1;
         int razn = b.Count - col * separator;
 
         int lastcount = col + part;
-        // At part 20 in that example, lastcount is 24 > 23, so it is clamped to 20 + 3 = 23 and
-        // the last slice takes only the remainder.
-        if (lastcount > b.Count) lastcount = part + razn;
+        // At part 20 in that example, lastcount is 24 > 23, so it is clamped to 23 and the last
+        // slice takes only what is left.
+        if (lastcount > b.Count) lastcount = b.Count;
 
 
         for (int a = part; a < lastcount; a++) Nextpart.Add(b[a]);

@@ -196,6 +196,12 @@ namespace Tests
             Assert.True(Play.Shown("LevelLoading"));
             Assert.True(Play.Until(() => !Play.Shown("LevelLoading"), 1f));
             Assert.All(floors, r => Assert.False(r.enabled));
+
+            Play.Start(Play.Game, difficulty: 1);
+            Play.Named("TextureBaker1").GetComponent<MB3_TextureBaker>().objsToMesh.AddRange(Enumerable.Range(1, 6).Select(i => new GameObject("Part" + i)));
+            Play.Find<RestoreMeshBaker>().separator = 4;
+            Play.Click("RestoreMeshBaker.Bake");
+            Assert.True(Play.Until(() => !Play.Shown("LevelLoading"), 5f));
         }
 
         [Fact]

@@ -192,6 +192,7 @@ namespace PoliceSniper
             // difficulty, not just money and boosts.
             PlayerPrefs.DeleteAll();
 
+            Time.timeScale = 1;
             LoadingManager.Instance.ReloadScene();
         }
 
