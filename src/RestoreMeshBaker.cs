@@ -9,7 +9,7 @@ using UnityEngine;
 public class RestoreMeshBaker : MonoBehaviour
 {
     public GameObject go;
-    MB3_MultiMeshBaker[] mbd;
+    MB3_MultiMeshBaker[] bakers;
     public int separator;
     public GameObject outres;
     int с;
@@ -21,7 +21,7 @@ public class RestoreMeshBaker : MonoBehaviour
         // Bake must be called or it never closes.
         canvasLoading.SetActive(true);
 
-        mbd = go.GetComponentsInChildren<MB3_MultiMeshBaker>();
+        bakers = go.GetComponentsInChildren<MB3_MultiMeshBaker>();
     }
 
     List<GameObject> Nextpart = new List<GameObject>();
@@ -29,47 +29,47 @@ public class RestoreMeshBaker : MonoBehaviour
 
     public void Bake()
     {
-        StartCoroutine(startdir(mbd, 0, 0));
+        StartCoroutine(BakeSlice(bakers, 0, 0));
     }
 
     /// <summary>
     /// Bakes one slice of one baker, then schedules the next slice or the next baker; each call is
     /// a new coroutine chained from the previous one.
     /// </summary>
-    IEnumerator startdir(MB3_MultiMeshBaker[] mbd, int numparent, int part)
+    IEnumerator BakeSlice(MB3_MultiMeshBaker[] bakers, int numparent, int part)
     {
         // Realtime wait, so slow motion or a zero timeScale does not stall loading.
         yield return new WaitForSecondsRealtime(0.1f);
 
-        var b = mbd[numparent].GetComponentInParent<MB3_TextureBaker>().objsToMesh;
+        var objects = bakers[numparent].GetComponentInParent<MB3_TextureBaker>().objsToMesh;
 
-        // col is the slice size; e.g. 23 objects with separator 5 gives col 4 and razn 3, so
+        // E.g. 23 objects with separator 5 give sliceSize 4 and remainder 3, so
         // slices start at 0, 4, 8 ... 20. separator must be at least 1, and when it exceeds the
         // object count each slice takes one object.
-        int col = b.Count / separator;
-        if (col == 0) col = 1;
-        int razn = b.Count - col * separator;
+        int sliceSize = objects.Count / separator;
+        if (sliceSize == 0) sliceSize = 1;
+        int remainder = objects.Count - sliceSize * separator;
 
-        int lastcount = col + part;
+        int lastcount = sliceSize + part;
         // At part 20 in that example, lastcount is 24 > 23, so it is clamped to 23 and the last
         // slice takes only what is left.
-        if (lastcount > b.Count) lastcount = b.Count;
+        if (lastcount > objects.Count) lastcount = objects.Count;
 
 
-        for (int a = part; a < lastcount; a++) Nextpart.Add(b[a]);
+        for (int a = part; a < lastcount; a++) Nextpart.Add(objects[a]);
 
         // Adds this slice to what the baker already holds; Apply rebuilds the combined mesh each
         // time, so each step costs more as the mesh grows.
-        mbd[numparent].AddDeleteGameObjects(Nextpart.ToArray(), null, true);
-        mbd[numparent].Apply();
+        bakers[numparent].AddDeleteGameObjects(Nextpart.ToArray(), null, true);
+        bakers[numparent].Apply();
 
-        part = col + part;
+        part = sliceSize + part;
 
         Nextpart.Clear();
 
-        if (part < b.Count)
+        if (part < objects.Count)
         {
-            StartCoroutine(startdir(mbd, numparent, part));
+            StartCoroutine(BakeSlice(bakers, numparent, part));
         }
         else
         {
@@ -77,9 +77,9 @@ public class RestoreMeshBaker : MonoBehaviour
             numparent++;
             part = 0;
 
-            if (numparent < mbd.Length)
+            if (numparent < bakers.Length)
             {
-                StartCoroutine(startdir(mbd, numparent, part));
+                StartCoroutine(BakeSlice(bakers, numparent, part));
             }
             else
             {
@@ -96,17 +96,17 @@ public class RestoreMeshBaker : MonoBehaviour
     /// <summary>
     /// Bakes each baker's whole list in one call, two scaled seconds apart.
     /// </summary>
-    IEnumerator start(MB3_MultiMeshBaker[] vars, int i)
+    IEnumerator BakeWhole(MB3_MultiMeshBaker[] bakers, int i)
     {
         yield return new WaitForSeconds(2);
 
-        mbd[i].AddDeleteGameObjects(mbd[i].GetComponentInParent<MB3_TextureBaker>().objsToMesh.ToArray(), null, true);
-        mbd[i].Apply();
+        bakers[i].AddDeleteGameObjects(bakers[i].GetComponentInParent<MB3_TextureBaker>().objsToMesh.ToArray(), null, true);
+        bakers[i].Apply();
 
-        if (i + 1 < mbd.Length)
+        if (i + 1 < bakers.Length)
         {
             i++;
-            StartCoroutine(start(vars, i));
+            StartCoroutine(BakeWhole(bakers, i));
         }
         else
         {
