@@ -129,12 +129,12 @@ public class Bot : MonoBehaviour
                 // shootTarget is set by Shoot before the state becomes shoot.
                 if (this.shootTarget.isAlive())
                 {
-                    Vector3 vector = this.shootTarget.transform.position - base.transform.position;
+                    Vector3 direction = this.shootTarget.transform.position - base.transform.position;
                     // Height is flattened, so the bot turns only around the vertical axis.
-                    vector.y = 0f;
-                    Quaternion b = Quaternion.LookRotation(vector);
+                    direction.y = 0f;
+                    Quaternion lookRotation = Quaternion.LookRotation(direction);
                     // At 60 fps, 6/60 = 0.1, so each frame covers a tenth of the remaining angle.
-                    base.transform.rotation = Quaternion.Slerp(base.transform.rotation, b, Time.deltaTime * this.turnSpeed);
+                    base.transform.rotation = Quaternion.Slerp(base.transform.rotation, lookRotation, Time.deltaTime * this.turnSpeed);
                     // Damage is one point per second of fire: the default hp of 12 lasts 12
                     // seconds.
                     this.shootTarget.DamageBot(Time.deltaTime, null);

@@ -116,7 +116,7 @@ public class BotGenerator : MonoBehaviour
 
         // Adds a random offset of up to 1 unit on X and Z, so bots sharing a point do not stack
         // exactly.
-        Vector3 zShift = Vector3.left * Random.Range(-1f, 1f)   // xShift
+        Vector3 shift = Vector3.left * Random.Range(-1f, 1f)   // xShift
                        + Vector3.forward * Random.Range(-1f, 1f);
         
         if (spawnType == SpawnType.startSpawn)
@@ -129,7 +129,7 @@ public class BotGenerator : MonoBehaviour
             // 1 or 2.
             botPrefabInd = Random.Range(0, spawnPoint.botTypePrefabs.Length);
             generatedBot = Object.Instantiate(
-                spawnPoint.botTypePrefabs[botPrefabInd], point.transform.position + zShift, Quaternion.identity)
+                spawnPoint.botTypePrefabs[botPrefabInd], point.position + shift, Quaternion.identity)
                     .GetComponent<Bot>();
         }
         else if (spawnType == SpawnType.addSpawn)
@@ -138,7 +138,7 @@ public class BotGenerator : MonoBehaviour
 
             botPrefabInd = Random.Range(0, spawnPoint.botTypePrefabs.Length);
             generatedBot = Object.Instantiate(
-                spawnPoint.botTypePrefabs[botPrefabInd], point.position + zShift, Quaternion.identity)
+                spawnPoint.botTypePrefabs[botPrefabInd], point.position + shift, Quaternion.identity)
                     .GetComponent<Bot>();
 
             // Only add-spawned bots get a target point here.

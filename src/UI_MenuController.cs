@@ -33,7 +33,7 @@ public class UI_MenuController : MonoBehaviour
         SetGameState(GameState.menu);
     }
 
-    void OnLoad(bool a) {
+    void OnLoad(bool ok) {
         canvasLoading.SetActive(false); 
     }
 
