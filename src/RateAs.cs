@@ -36,8 +36,7 @@ public class RateAs : MonoBehaviour
 
 	private string GetEmail()
 	{
-		string text = string.Empty;
-		text = Application.companyName;
+		string text = Application.companyName;
 		// Unlike BtnUrl, the name is lowercased and trimmed before lookup, so table keys are
 		// lowercase without spaces.
 		text = text.ToLower().Trim().Replace(" ", string.Empty);
@@ -109,8 +108,7 @@ public class RateAs : MonoBehaviour
 				}
 			}
 		}
-		text = string.Empty;
-		return text;
+		return string.Empty;
 	}
 
 	/// <summary>

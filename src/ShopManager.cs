@@ -39,7 +39,6 @@ public class ShopManager : MonoBehaviour {
     }
     private void LoadPrefs()
     {
-     int upgradeBarsLenght = upgradeBars.Length;
 
       
 
@@ -49,9 +48,9 @@ public class ShopManager : MonoBehaviour {
         {   if (i != 0)
                 items[i].isBought = PlayerPrefs.GetInt("ItemBuyed" + i, 0) > 0;// РїРѕР»СѓС‡Р°РµРј Рё Р·Р°РіСЂСѓР¶Р°РµРј РёРЅС„РѕСЂРјР°С†РёСЋ о РєСѓРїР»РµРЅРЅС‹С… РїСЂРµРґРјРµС‚Р°С…
             else
-                items[0].isBought = PlayerPrefs.GetInt("ItemBuyed" + 0, 1) > 0;
+                items[i].isBought = PlayerPrefs.GetInt("ItemBuyed" + i, 1) > 0;
             // Upgrade levels are read from "Upgrade"+j, the same key UpgradeLevelUp writes.
-            for (int j=0;j< upgradeBarsLenght;j++)
+            for (int j=0;j< upgradeBars.Length;j++)
             {
                 upgradeBars[j].curLvl= PlayerPrefs.GetInt("Upgrade" + j, 0);// Р°Рї РіСЂРµР№РґС‹
             }
