@@ -70,7 +70,7 @@ namespace PoliceSniper
 
         public bool CheckMoney(int amount)
         {
-            // True when the balance exactly equals the amount.
+            // True when the balance covers the amount.
             return money >= amount;
         }
 
